@@ -23,7 +23,7 @@ namespace CityServer.API.Core
             // left as WCF built it.
             if (error is SerializationException || error is Newtonsoft.Json.JsonReaderException)
             {
-                fault = Message.CreateMessage(version, "", new BadRequestErrorMessage { Message = "Deserialization error" });
+                fault = Message.CreateMessage(version, "", new BadRequestErrorMessage { Message = "Deserialization error" }, new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(BadRequestErrorMessage)));
                 var jsonFormat = new WebBodyFormatMessageProperty(WebContentFormat.Json);
                 // Marks the body as JSON so the web encoder writes it as JSON instead of XML.
                 fault.Properties.Add("WebBodyFormatMessageProperty", jsonFormat);
