@@ -26,7 +26,7 @@ namespace CityServer.API.Core
                 fault = Message.CreateMessage(version, "", new BadRequestErrorMessage { Message = "Deserialization error" }, new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(BadRequestErrorMessage)));
                 var jsonFormat = new WebBodyFormatMessageProperty(WebContentFormat.Json);
                 // Marks the body as JSON so the web encoder writes it as JSON instead of XML.
-                fault.Properties.Add("WebBodyFormatMessageProperty", jsonFormat);
+                fault.Properties.Add(WebBodyFormatMessageProperty.Name, jsonFormat);
                 var rmp = new HttpResponseMessageProperty
                 {
                     StatusCode = HttpStatusCode.BadRequest,
